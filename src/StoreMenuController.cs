@@ -387,7 +387,10 @@ public class StoreMenuController : MonoBehaviour
 
     private void BuyBottles(string prod_id)
     {
-
+        if (BillingStandIn.Purchase(prod_id))
+        {
+            AddBottlesToTotalBottlesCount(UpgradeEverythingBottlesQuantity);
+        }
     }
 
     private static void AddBottlesToTotalBottlesCount(int addBottleCount)
