@@ -65,6 +65,9 @@ public class StoreTests
 		Assert.True(Driver.Shows("Get Gems"));
 		Assert.Equal(0, PlayerPrefs.GetInt("WormHoleLevel"));
 		Assert.Equal("1,000", PriceOf("Super Chicken Doo"));
+		// Taps on the list don't count while the dialog is up.
+		Driver.Click("Magnet");
+		Assert.False(Driver.Shows("Boost the duration of the Magnet"));
 		Driver.Click("OK");
 		Assert.False(Driver.Shows("Get Gems"));
 	}
