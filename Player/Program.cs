@@ -45,10 +45,13 @@ public static class Program {
 		}
 	}
 	
+	/// <summary>
+	/// NaN when the word is no number: a click there hits nothing and a wait runs no frame.
+	/// </summary>
 	private static float Number(string word)
 	{
 		float number;
-		return float.TryParse(word, NumberStyles.Float, CultureInfo.InvariantCulture, out number) ? number : 0;
+		return float.TryParse(word, NumberStyles.Float, CultureInfo.InvariantCulture, out number) ? number : float.NaN;
 	}
 	
 	/// <summary>
