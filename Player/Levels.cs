@@ -66,11 +66,11 @@ public static class Levels {
 	private static void BuildGame()
 	{
 		var characters = Add<CharactersProperties>("CharactersProperties");
-		characters.TheFatDragonAnimation = Prefab<Transform>("TheFatDragon").gameObject;
-		characters.HoverBoardAnimation = Prefab<Transform>("HoverBoard").gameObject;
-		characters.StolenCapeAnimation = Prefab<Transform>("StolenCape").gameObject;
-		characters.UFOFromPlutoAnimation = Prefab<Transform>("UFOFromPluto").gameObject;
-		characters.RoosterAnimation = Prefab<Transform>("Rooster").gameObject;
+		characters.TheFatDragonAnimation = Prefab("TheFatDragon");
+		characters.HoverBoardAnimation = Prefab("HoverBoard");
+		characters.StolenCapeAnimation = Prefab("StolenCape");
+		characters.UFOFromPlutoAnimation = Prefab("UFOFromPluto");
+		characters.RoosterAnimation = Prefab("Rooster");
 		
 		var skyboxes = Add<SkyboxesProperties>("SkyboxesProperties");
 		skyboxes.normalSkybox = new Material { name = "skybox-normal" };
@@ -146,11 +146,16 @@ public static class Levels {
 	/// <summary>
 	/// A prefab is kept inactive in the scene, as an asset.
 	/// </summary>
-	private static T Prefab<T>(string name) where T : Component, new()
+	private static GameObject Prefab(string name)
 	{
 		var prefab = new GameObject(name);
 		prefab.SetActiveRecursively(false);
-		return typeof(T) == typeof(Transform) ? (T)(Component)prefab.transform : prefab.AddComponent<T>();
+		return prefab;
+	}
+	
+	private static T Prefab<T>(string name) where T : Component, new()
+	{
+		return Prefab(name).AddComponent<T>();
 	}
 	
 	private static GameObject Child(string name, Transform parent)
