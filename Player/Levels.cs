@@ -76,7 +76,7 @@ public static class Levels {
 		skyboxes.normalSkybox = new Material { name = "skybox-normal" };
 		skyboxes.survivalSkybox = new Material { name = "skybox-survival" };
 		
-		// Mountains need 9 buildings: the mountains sequence indexes up to 8.
+		// Mountains with 9 buildings, all that the mountains sequence indexes (up to 8).
 		var mountains = Enumerable.Range(0, 9).Select(i => NewBuilding("Mountain" + i, Building.BuildingType.Mountain, 4, 0, false, true));
 		Add<EnvironmentProperties>("EnvironmentProperties").environments = new List<BuildingsController.Environment>
 		{

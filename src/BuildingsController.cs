@@ -297,37 +297,37 @@ public class BuildingsController : MonoBehaviour
 				i++;
 			}
 			
-			if (buildingsCount >= 3)
+			if (buildingsCount > 3)
 			{
 				var step = UnityEngine.Random.Range(5, 15);
 
 			
-				// Even-length runs, so the alternation between indices 3/4 and 6/7 pairs up.
+				// Even-length runs of index 4, or of 3 where there is no building 4 (likewise 7 or 6).
 				for (int k = 0; k != (step % 2 == 0 ? step : step + 1); k++)
 				{
-					mountainsSequence.Add(k % 2 == 0 && buildingsCount < 4 ? 3 : 4);
+					mountainsSequence.Add(buildingsCount < 5 ? 3 : 4);
 					i++;
 				}
 			}
 			
-			if (buildingsCount >= 5)
+			if (buildingsCount > 5)
 			{
 				mountainsSequence.Add(5);
 				i++;
 			}
 			
-			if (buildingsCount >= 6)
+			if (buildingsCount > 6)
 			{
 				var step = UnityEngine.Random.Range(5, 15);
 	
 				for (int k = 0; k != (step % 2 == 0 ? step : step + 1); k++)
 				{
-					mountainsSequence.Add(k % 2 == 0 && buildingsCount < 7 ? 6 : 7);
+					mountainsSequence.Add(buildingsCount < 8 ? 6 : 7);
 					i++;
 				}
 			}
 			
-			if (buildingsCount >= 8)
+			if (buildingsCount > 8)
 			{
 				mountainsSequence.Add(8);
 				i++;

@@ -66,12 +66,17 @@ public class BuildingsTests
 		Assert.Empty(parts.SelectMany(BuildingsOn));
 	}
 
-	[Fact]
-	public void TownSwitchesToFieldOrMountainsAndBackAndMountainsFollowTheirSequence()
+	[Theory]
+	[InlineData(9, new[] { 0, 1, 2, 4, 5, 7, 8, 1 })]
+	[InlineData(6, new[] { 0, 1, 2, 4, 5 })]
+	[InlineData(3, new[] { 0, 1, 2 })]
+	public void TownSwitchesToFieldOrMountainsAndBackAndMountainsFollowTheirSequence(int mountainsCount, int[] sequenceRuns)
 	{
 		for (int run = 0; run != 30; run++)
 		{
 			Driver.Load(1, ("Tutorial", 0));
+			var mountains = EnvironmentProperties.Instance.environments.Single(environment => environment.Type == EnvironmentType.Mountains).buildings;
+			mountains.RemoveRange(mountainsCount, mountains.Count - mountainsCount);
 			// No obstacle within reach, so that no building is skipped.
 			ObstaclesController.Instance.startAtPart = 1000;
 			GameController.Instance.Restart();
@@ -84,10 +89,10 @@ public class BuildingsTests
 			if (stretches[1] != EnvironmentType.Mountains)
 				continue;
 
-			// The sequence is runs of random length of 0, 1, 2, 4, 5, 7, 8 and 1 (9 buildings).
-			var mountains = EnvironmentProperties.Instance.environments.Single(environment => environment.Type == EnvironmentType.Mountains).buildings;
-			var indices = rightSide.SkipWhile(clone => EnvironmentOf(clone).Type == EnvironmentType.Town).TakeWhile(clone => EnvironmentOf(clone).Type == EnvironmentType.Mountains).Select(clone => mountains.IndexOf(PrefabOf(clone)));
-			Assert.Equal(new[] { 0, 1, 2, 4, 5, 7, 8, 1 }, Collapse(indices));
+			// The sequence repeats runs of random length of 0, 1, 2, 4, 5, 7, 8 and 1 (9 buildings),
+			// of those that exist, until the stretch is long enough.
+			var indices = Collapse(rightSide.SkipWhile(clone => EnvironmentOf(clone).Type == EnvironmentType.Town).TakeWhile(clone => EnvironmentOf(clone).Type == EnvironmentType.Mountains).Select(clone => mountains.IndexOf(PrefabOf(clone))));
+			Assert.Equal(Enumerable.Repeat(sequenceRuns, indices.Count / sequenceRuns.Length).SelectMany(runs => runs), indices);
 			return;
 		}
 		Assert.Fail("no mountains in 30 runs");
