@@ -187,12 +187,12 @@ public class BuildingsController : MonoBehaviour
 		int environmentBegin = (first ? 0 : TerrainController.Instance.LastPart.IndexNumber) + ObstaclesController.Instance.startAtPart;
 		
 		
-		// In the tutorial, obstacle planning is shifted 330 parts later so the tutorial obstacles
-		// come first.
+		// In the tutorial, obstacle planning is shifted TutorialPartsCount parts later so the
+		// tutorial obstacles come first.
 		if (GameController.IsTutorial && !GameController.IsSurvival)
 		{
 			occupiedParts.AddRange(ObstaclesController.Instance.PlanTutorialObstacles());
-			occupiedParts.AddRange(ObstaclesController.Instance.PlanObstacles(obstacleBegin - 330, environmentBegin + 330, type));
+			occupiedParts.AddRange(ObstaclesController.Instance.PlanObstacles(obstacleBegin - ObstaclesController.TutorialPartsCount, environmentBegin + ObstaclesController.TutorialPartsCount, type));
 		}
 		else
 		{
