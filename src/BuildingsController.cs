@@ -139,7 +139,7 @@ public class BuildingsController : MonoBehaviour
 		
 		for (int i = -d; i != d + 1; i++)
 		{
-			if (occupiedParts.Exists(i1 => i1 == partForPlacement + i))
+			if (occupiedParts.Exists(occupiedPart => occupiedPart == partForPlacement + i))
 			{
 				return true;
 			}
@@ -226,8 +226,7 @@ public class BuildingsController : MonoBehaviour
 
 	private static Vector3 GetBuildingSize(Building building)
 	{
-		var size = Tools.GetScaledMeshSize(building.gameObject);
-		return size;
+		return Tools.GetScaledMeshSize(building.gameObject);
 	}
 	
 	public static void GenerateRoadsideBuildings(Transform parent)
@@ -356,16 +355,15 @@ public class BuildingsController : MonoBehaviour
 		if (Instance.currentEnvironment.Type == Environment.EnvironmentType.Town ||
 			Instance.currentEnvironment.Type == Environment.EnvironmentType.RiseField)
 		{
-			int sibling, last;
+			int last;
 			do
 			{
 				// Redraws until the pick differs from the previous one on this side, unless only
 				// one building exists.
 				buildingIndex = UnityEngine.Random.Range(0, Instance.buildings.Count);
-				sibling = buildingIndex;
 				last = right ? Instance.lastRightBuilding : Instance.lastLeftBuilding;
 			}
-			while (sibling == last && Instance.buildings.Count > 1);
+			while (buildingIndex == last && Instance.buildings.Count > 1);
 		}
 		else if (Instance.currentEnvironment.Type == Environment.EnvironmentType.Mountains)
 		{			
